@@ -73,7 +73,7 @@ public sealed class XmlFeedReader
             // -------
             // ヘッダーにユーザーエージェント情報を追加
             // -------
-            request.Headers.Set(ALB.ResourceCollection.DefaultInstance.UserAgent, ALB.ResourceCollection.DefaultInstance.MozillaVersion);
+            request.UserAgent = ALB.ResourceCollection.DefaultInstance.MozillaVersion;
 
             // -------
             // アクセスの実行、結果取得

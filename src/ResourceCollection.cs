@@ -1,0 +1,14 @@
+namespace ALB
+{
+    /// <summary>
+    /// The program's settings.
+    /// </summary>
+    internal sealed class ResourceCollection
+    {
+        public static readonly ResourceCollection DefaultInstance = new ResourceCollection();
+        // The user agent string that XmlFeedReader sends.
+        public string MozillaVersion = "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1)";
+        // The encoding XmlFeedReader reads responses with.
+        public string Encode = "utf-8";
+    }
+}

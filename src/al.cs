@@ -1,0 +1,15 @@
+using System.ComponentModel;
+using System.Windows.Forms;
+
+/// <summary>
+/// A track bar that the forms designer lays out through AutoSizeControlDesigner.
+/// </summary>
+[Designer(typeof(AutoSizeControlDesigner))]
+public sealed class al : TrackBar
+{
+    // 方向
+    public Orientation vy()
+    {
+        return this.Orientation;
+    }
+}

@@ -1,0 +1,1 @@
+CREATE TABLE Tracks (ID int, URL text, TITLE text);
