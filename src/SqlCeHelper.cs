@@ -106,7 +106,7 @@ internal sealed class SqlCeHelper
     public int GetIntByPair(string s, string title)
     {
         int retID = 0;
-        commandText = "SELECT * FROM Tracks Where URL='" + Escape(s) + "' AND TITLE='" + Escape(title);
+        commandText = "SELECT * FROM Tracks Where URL='" + Escape(s) + "' AND TITLE='" + Escape(title) + "'";
 
         ExecuteReader();
         if (this.Reader.Read())
@@ -121,7 +121,7 @@ internal sealed class SqlCeHelper
     public int GetIntByKey(string url)
     {
         int retID = 0;
-        commandText = "SELECT * FROM Tracks Where URL='" + Escape(url);
+        commandText = "SELECT * FROM Tracks Where URL='" + Escape(url) + "'";
 
         ExecuteReader();
         if (this.Reader.Read())
@@ -166,7 +166,7 @@ internal sealed class SqlCeHelper
         bool ret = false;
 
         //検索文字列
-        this.commandText = "SELECT * FROM " + par + " WHERE URL='" + Escape(s);
+        this.commandText = "SELECT * FROM " + par + " WHERE URL='" + Escape(s) + "'";
 
         // 実行
         ExecuteReader();
