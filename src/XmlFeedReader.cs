@@ -165,6 +165,6 @@ public sealed class XmlFeedReader
     /// <returns>変換した文字列です。</returns>
     public string DocumentToText(XmlDocument xmlDoc)
     {
-        return xmlDoc.ToString();
+        return xmlDoc.OuterXml;
     }
 }
