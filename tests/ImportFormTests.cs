@@ -32,22 +32,23 @@ public class ImportFormTests : IDisposable
     /// </summary>
     private int ClickClosingMessageBoxes(string button)
     {
-        int shown = 0;
+        List<Form> before = Application.OpenForms.Cast<Form>().ToList();
+        HashSet<Form> shown = new HashSet<Form>();
         using (Timer timer = new Timer())
         {
             timer.Interval = 200;
             timer.Tick += delegate
             {
-                foreach (Form box in Application.OpenForms.Cast<Form>().Where(f => f != form).ToList())
+                foreach (Form box in Application.OpenForms.Cast<Form>().Except(before).ToList())
                 {
-                    shown++;
+                    shown.Add(box);
                     box.Close();
                 }
             };
             timer.Start();
             ((Button)form.Controls[button]).PerformClick();
         }
-        return shown;
+        return shown.Count;
     }
 
     private void Parse(string details)
