@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Drawing;
 using System.ComponentModel.Design;
 using System.Linq;
 using System.Reflection;
@@ -69,6 +70,16 @@ public class MainWindowTests
             Assert.Null(TypeDescriptor.GetProperties(bar)["Text"]);
             Assert.Null(TypeDescriptor.GetEvents(bar)["Click"]);
             Assert.NotNull(TypeDescriptor.GetProperties(bar)["Orientation"]);
+        }
+    }
+
+    [Fact]
+    public void ScreenBoundsIsTheWorkingAreaOfTheFormsScreen()
+    {
+        using (ai window = new ai())
+        {
+            ScreenBounds bounds = new ScreenBounds(window);
+            Assert.Equal(Screen.GetWorkingArea(window).Size, new Size(bounds.Width, bounds.Height));
         }
     }
 }
