@@ -1,1 +1,1 @@
-CREATE TABLE cri ([Name] text, [URL1] text, [URL2] text, [Typical MP3 Broadband] text, [Typical MP3 Narrowband] text, [Typical WMA Broadband] text, [Typical WMA Narrowband] text, [Categories] text, [Logo URL] text);
+CREATE TABLE cri ([Name] text, [URL1] text, [URL2] text, [Typical MP3 Broadband] text, [Typical MP3 Narrowband] text, [Typical WMA Broadband] text, [Typical WMA Narrowband] text, [Categories] text, [Logo URL] text, [Homepage] text);

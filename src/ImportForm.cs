@@ -393,13 +393,13 @@ public sealed class ImportForm : Form
                 }
                 this.mp3NarrowbandTextBox.Text = narrowband; // 比特率信息MP3窄頻
                 {
-                    // The logo section is always the second-to-last one. The value is the text
-                    // between its first and second ':'.
+                    // The logo section is always the second-to-last one. The value is all the text
+                    // after its first ':', so a URL keeps its own "http:".
                     string logoPart = parts[parts.Length - 2];
                     char[] separators = new char[1];
                     separators[0] = ':';
                     string logoUrl;
-                    logoUrl = logoPart.Split(separators)[1].Trim();
+                    logoUrl = logoPart.Split(separators, 2)[1].Trim();
                     this.logoUrlTextBox.Text = logoUrl; // Logo链接
                 }
             }
@@ -445,10 +445,11 @@ public sealed class ImportForm : Form
                 string wmaNarrowband = this.wmaNarrowbandTextBox.Text.Trim();
                 string logoUrl = this.logoUrlTextBox.Text.Trim();
                 string homepage = this.homepageTextBox.Text.Trim();
+                string categories = this.categoriesTextBox.Text.Trim();
                 SqlCeHelper helper = new SqlCeHelper();
                 string connectionString = "Data Source=" + this.GetCurrentDirectory() + @"\CRIDB.sdf" + ";Password= ;";
                 helper.Open2(connectionString);
-                helper.commandText = @"INSERT INTO cri ([Name],[URL1],[URL2],[Typical MP3 Broadband],[Typical MP3 Narrowband],[Typical WMA Broadband],[Typical WMA Narrowband],[Categories],[Logo URL]) values('" + EscapeSql(name) + "','" + EscapeSql(homepage) + "','" + EscapeSql(url1) + "','" + EscapeSql(url2) + "','" + EscapeSql(wmaBroadband) + "','" + EscapeSql(wmaNarrowband) + "','" + EscapeSql(mp3Narrowband) + "','" + EscapeSql(logoUrl) + "','" + EscapeSql(mp3Broadband) + "')";
+                helper.commandText = @"INSERT INTO cri ([Name],[URL1],[URL2],[Typical MP3 Broadband],[Typical MP3 Narrowband],[Typical WMA Broadband],[Typical WMA Narrowband],[Categories],[Logo URL],[Homepage]) values('" + EscapeSql(name) + "','" + EscapeSql(url1) + "','" + EscapeSql(url2) + "','" + EscapeSql(mp3Broadband) + "','" + EscapeSql(mp3Narrowband) + "','" + EscapeSql(wmaBroadband) + "','" + EscapeSql(wmaNarrowband) + "','" + EscapeSql(categories) + "','" + EscapeSql(logoUrl) + "','" + EscapeSql(homepage) + "')";
                 if (helper.TryExecute() == true)
                 {
                     MessageBox.Show("寫入成功!");

@@ -60,14 +60,14 @@ public class ImportFormTests : IDisposable
     [Fact]
     public void ParsingFillsTheBoxesFromSevenOrEightSections()
     {
-        Parse("Radio A|http://a.example/live stream|bitrate size=128k mp3|low size=32k|genre|" + Environment.NewLine + "Logo: a.example/logo.png|end");
+        Parse("Radio A|http://a.example/live stream|bitrate size=128k mp3|low size=32k|genre|" + Environment.NewLine + "Logo: http://a.example/logo.png|end");
         Assert.Equal("Radio A", this["_textBoxName"]);
         Assert.Equal("http://a.example/live streambitrate size=128k mp3", this["_textBoxURL1"]);
         Assert.Equal("http://a.example/live", this["_textBoxURL2"]);
         Assert.Equal("size=128k", this["_textBoxMp3Broadband"]);
         Assert.Equal("size=32k", this["_textBoxMp3Narrowband"]);
         Assert.Equal("N/A", this["_textBoxWmaNarrowband"]);
-        Assert.Equal("a.example/logo.png", this["_textBoxLogoURL"]);
+        Assert.Equal("http://a.example/logo.png", this["_textBoxLogoURL"]);
 
         // An eighth section: the third holds the WMA narrowband value and the rest move along.
         Parse("Radio B|http://b.example/on air|WMA: 20k|hi size=96k|lo size=24k|genre|Logo: b.example/b.gif|end");
@@ -83,12 +83,13 @@ public class ImportFormTests : IDisposable
     {
         Parse("Radio O'Neil|http://c.example/live x|size=64k|size=16k|g|Logo: c.example/c.png|end");
         this["_textBoxHomepage"] = "c.example";
+        this["_textBoxCategories"] = "廣州";
 
         Assert.Equal(1, ClickClosingMessageBoxes("_buttonOK"));
 
         List<object[]> rows = folder.Rows("SELECT * FROM cri");
-        // The columns take the boxes in the order the INSERT names them.
-        Assert.Equal(new object[] { "Radio O'Neil", "c.example", "http://c.example/live xsize=64k", "http://c.example/live", "Typical WMA Broadband", "N/A", "size=16k", "c.example/c.png", "size=64k" }, rows.Single());
+        // Each box lands in the column of its name.
+        Assert.Equal(new object[] { "Radio O'Neil", "http://c.example/live xsize=64k", "http://c.example/live", "size=64k", "size=16k", "Typical WMA Broadband", "N/A", "廣州", "c.example/c.png", "c.example" }, rows.Single());
         Assert.Equal(string.Empty, this["_textBoxName"]);
         Assert.Equal(string.Empty, this["_textBoxHomepage"]);
     }
