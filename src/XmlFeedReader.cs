@@ -100,10 +100,17 @@ public sealed class XmlFeedReader
             // external entities are not fetched.
             xmlreader.XmlResolver = null;
             this._xmlDoc.XmlResolver = null;
-            // Load replaces whatever the document held before. Malformed XML throws here. With an
-            // empty URL nothing is loaded and the previous document stays.
-            this._xmlDoc.Load(xmlreader);
-            xmlreader.Close();
+            // Load replaces whatever the document held before. Malformed XML throws here; the reader,
+            // and with it the response stream, is closed either way. With an empty URL nothing is
+            // loaded and the previous document stays.
+            try
+            {
+                this._xmlDoc.Load(xmlreader);
+            }
+            finally
+            {
+                xmlreader.Close();
+            }
         }
     }
 

@@ -50,4 +50,34 @@ public class XmlFeedReaderTests
             server.Wait();
         }
     }
+
+    [Fact]
+    public void AFailedLoadClosesTheConnection()
+    {
+        TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        listener.Start();
+        // Sends the start of a longer body that is already malformed, then waits for the reader to
+        // hang up: Receive gives 0 once it has, and throws when it times out.
+        Task<int> server = Task.Run(() =>
+        {
+            using (Socket client = listener.AcceptSocket())
+            {
+                client.ReceiveTimeout = 10000;
+                byte[] buffer = new byte[4096];
+                string request = string.Empty;
+                while (!request.Contains("\r\n\r\n"))
+                {
+                    request += Encoding.ASCII.GetString(buffer, 0, client.Receive(buffer));
+                }
+                client.Send(Encoding.ASCII.GetBytes("HTTP/1.1 200 OK\r\nContent-Length: 1000\r\n\r\n<rss></item>"));
+                return client.Receive(buffer);
+            }
+        });
+
+        XmlFeedReader reader = new XmlFeedReader();
+        reader.SetSourceUrl("http://127.0.0.1:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/feed");
+        Assert.Throws<XmlException>(() => reader.LoadFromUrl());
+        Assert.Equal(0, server.Result);
+        listener.Stop();
+    }
 }
