@@ -105,8 +105,8 @@ sealed class RegistryAccess
         bool rbol = false;
         try
         {
-            // The read opens the key writable, so it needs the same rights as a write.
-            RegistryKey rkey = Registry.LocalMachine.OpenSubKey(Pass_strSubKey, true);
+            // The read opens the key read-only, so it needs no write rights.
+            RegistryKey rkey = Registry.LocalMachine.OpenSubKey(Pass_strSubKey);
 
             if (rkey == null)
             {
@@ -147,7 +147,7 @@ sealed class RegistryAccess
         {
             // This reads HKEY_CURRENT_USER, a separate hive per user, so it does not see values
             // written by the LocalMachine methods.
-            RegistryKey st_rkey = Registry.CurrentUser.OpenSubKey(Pass_strSubKey, true);
+            RegistryKey st_rkey = Registry.CurrentUser.OpenSubKey(Pass_strSubKey);
 
             if (st_rkey == null)
             {
@@ -184,7 +184,7 @@ sealed class RegistryAccess
         bool rb = false;
         try
         {
-            RegistryKey st_rkey = Registry.LocalMachine.OpenSubKey(Pass_strSubKey, true);
+            RegistryKey st_rkey = Registry.LocalMachine.OpenSubKey(Pass_strSubKey);
 
             if (st_rkey == null)
             {
