@@ -36,9 +36,9 @@ public sealed class BrowserForm : Form
             string url = string.Empty;
             if (address != String.Empty)
             {
-                // The address is appended to the search query exactly as given. An empty address
-                // falls back to a fixed page.
-                url = "http://hi.baidu.com/search?q=" + address;
+                // The address is escaped into the search query, so '&', '#' or spaces stay part of
+                // it. An empty address falls back to a fixed page.
+                url = "http://hi.baidu.com/search?q=" + Uri.EscapeDataString(address);
                 this.webBrowser.Navigate(url);
             }
             else
