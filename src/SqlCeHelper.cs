@@ -99,6 +99,11 @@ internal sealed class SqlCeHelper
 
         command = this.connection.CreateCommand();
         command.CommandText = commandText;
+        // 前のリーダーを閉じる
+        if (this.Reader != null)
+        {
+            this.Reader.Close();
+        }
         Reader = command.ExecuteReader();
     }
 
