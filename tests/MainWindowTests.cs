@@ -17,7 +17,7 @@ public class MainWindowTests
         return (string)typeof(BrowserForm).GetField("address", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(browser);
     }
 
-    private static BrowserForm Browse(ai window)
+    private static BrowserForm Browse(MainForm window)
     {
         ((Button)window.Controls["_buttonBrowse"]).PerformClick();
         BrowserForm browser = Application.OpenForms.OfType<BrowserForm>().Single();
@@ -28,7 +28,7 @@ public class MainWindowTests
     [Fact]
     public void StartShowsTheStationsAndItsButtonsOpenTheirWindows()
     {
-        using (ai window = new ai())
+        using (MainForm window = new MainForm())
         {
             window.Show();
             ListBox stations = (ListBox)window.Controls["_listBoxStations"];
@@ -76,7 +76,7 @@ public class MainWindowTests
     [Fact]
     public void ScreenBoundsIsTheWorkingAreaOfTheFormsScreen()
     {
-        using (ai window = new ai())
+        using (MainForm window = new MainForm())
         {
             ScreenBounds bounds = new ScreenBounds(window);
             Assert.Equal(Screen.GetWorkingArea(window).Size, new Size(bounds.Width, bounds.Height));

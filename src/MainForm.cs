@@ -3,14 +3,14 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-public sealed class ai : Form
+public sealed class MainForm : Form
 {
     private IContainer components;
     private ListBox stationListBox;
     private Button importButton;
     private Button browseButton;
 
-    public ai()
+    public MainForm()
     {
         this.InitializeComponent();
     }
@@ -59,7 +59,7 @@ public sealed class ai : Form
         this.browseButton.UseVisualStyleBackColor = true;
         this.browseButton.Click += new EventHandler(browseButton_Click);
         // 
-        // ai
+        // MainForm
         // 
         this.AutoScaleDimensions = new SizeF(6F, 12F);
         this.AutoScaleMode = AutoScaleMode.Font;
@@ -67,7 +67,7 @@ public sealed class ai : Form
         this.Controls.Add(this.browseButton);
         this.Controls.Add(this.importButton);
         this.Controls.Add(this.stationListBox);
-        this.Name = "ai";
+        this.Name = "MainForm";
         this.Text = "電台列表";
         this.ResumeLayout(false);
 
