@@ -15,16 +15,16 @@ public sealed class AutoSizeControlDesigner : ControlDesigner
     {
         get
         {
-            // Only applies when the control is an al with AutoSize on. In that case the axis the
-            // control sizes itself along cannot be resized.
-            if (this.Control is al) // 設計的控件
+            // Only applies when the control is an AutoSizeTrackBar with AutoSize on. In that case the
+            // axis the control sizes itself along cannot be resized.
+            if (this.Control is AutoSizeTrackBar) // 設計的控件
             {
-                al control = this.Control as al;
+                AutoSizeTrackBar control = this.Control as AutoSizeTrackBar;
                 if (control.AutoSize)
                 {
-                    // When vy() is 0 the top and bottom handles are removed; any other value
-                    // removes the left and right handles.
-                    if (((int)control.vy()) == 0)
+                    // A horizontal bar loses its top and bottom handles; a vertical one loses its left
+                    // and right handles.
+                    if (control.GetOrientation() == Orientation.Horizontal)
                         return base.SelectionRules & ~SelectionRules.TopSizeable & ~SelectionRules.BottomSizeable;
                     else
                         return base.SelectionRules & ~SelectionRules.LeftSizeable & ~SelectionRules.RightSizeable;

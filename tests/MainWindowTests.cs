@@ -53,7 +53,7 @@ public class MainWindowTests
         using (DesignSurface surface = new DesignSurface(typeof(Form)))
         {
             IDesignerHost host = (IDesignerHost)surface.GetService(typeof(IDesignerHost));
-            al bar = (al)host.CreateComponent(typeof(al));
+            AutoSizeTrackBar bar = (AutoSizeTrackBar)host.CreateComponent(typeof(AutoSizeTrackBar));
             ControlDesigner designer = (ControlDesigner)host.GetDesigner(bar);
             Assert.IsType<AutoSizeControlDesigner>(designer);
 

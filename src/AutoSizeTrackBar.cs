@@ -5,10 +5,10 @@ using System.Windows.Forms;
 /// A track bar that the forms designer lays out through AutoSizeControlDesigner.
 /// </summary>
 [Designer(typeof(AutoSizeControlDesigner))]
-public sealed class al : TrackBar
+public sealed class AutoSizeTrackBar : TrackBar
 {
     // 方向
-    public Orientation vy()
+    public Orientation GetOrientation()
     {
         return this.Orientation;
     }
