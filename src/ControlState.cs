@@ -14,11 +14,11 @@ public sealed partial class ControlState
     private string text;
     /// <summary>
     /// Defaults: no selected item (-1), left-aligned text, not centered, item width 60 and empty
-    /// text. um() runs before these are set.
+    /// text. InitializeComponent() runs before these are set.
     /// </summary>
     public ControlState()
     {
-        this.um();
+        this.InitializeComponent();
         this.selectedIndex = -1;
         this.alignRight = false;
         this.centered = false;

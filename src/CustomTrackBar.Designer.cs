@@ -3,7 +3,7 @@ partial class CustomTrackBar
     /// <summary>
     /// 設計器支持所需的方法
     /// </summary>
-    private void cs()
+    private void InitializeComponent()
     {
         components = new System.ComponentModel.Container();
     }

@@ -8,7 +8,7 @@ public sealed partial class CustomTrackBar : TrackBar
     // 構造方法
     public CustomTrackBar()
     {
-        this.cs();
+        this.InitializeComponent();
     }
     /// <summary>
     /// Disposes the component container only on an explicit Dispose call that has one; base
