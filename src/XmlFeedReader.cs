@@ -73,7 +73,7 @@ public sealed class XmlFeedReader
             // -------
             // ヘッダーにユーザーエージェント情報を追加
             // -------
-            request.UserAgent = ALB.ResourceCollection.DefaultInstance.MozillaVersion;
+            request.UserAgent = ALB.Settings.Default.MozillaVersion;
 
             // -------
             // アクセスの実行、結果取得
@@ -86,7 +86,7 @@ public sealed class XmlFeedReader
             // -------
             // エンコードを取得
             // -------
-            Encoding encode = Encoding.GetEncoding(ALB.ResourceCollection.DefaultInstance.Encode);
+            Encoding encode = Encoding.GetEncoding(ALB.Settings.Default.Encode);
             // -------
             // テキストストリームにレスポンスストリームを取得
             // -------

@@ -37,7 +37,7 @@ public class XmlFeedReaderTests
             XmlFeedReader reader = new XmlFeedReader();
             reader.SetSourceUrl(prefix + "feed");
             reader.LoadFromUrl();
-            Assert.Equal(ALB.ResourceCollection.DefaultInstance.MozillaVersion, userAgent);
+            Assert.Equal(ALB.Settings.Default.MozillaVersion, userAgent);
             Assert.Equal("廣州新聞頻率", reader.GetElementText("title"));
             Assert.Equal(string.Empty, reader.GetElementText("link"));
             XmlNodeList items = reader.GetElementsByTag("item");

@@ -3,9 +3,9 @@ namespace ALB
     /// <summary>
     /// The program's settings.
     /// </summary>
-    internal sealed class ResourceCollection
+    internal sealed class Settings
     {
-        public static readonly ResourceCollection DefaultInstance = new ResourceCollection();
+        public static readonly Settings Default = new Settings();
         // The user agent string that XmlFeedReader sends.
         public string MozillaVersion = "Mozilla/4.0 (compatible; MSIE 7.0; Windows NT 5.1)";
         // The encoding XmlFeedReader reads responses with.
