@@ -448,7 +448,7 @@ public sealed class ImportForm : Form
                 string categories = this.categoriesTextBox.Text.Trim();
                 SqlCeHelper helper = new SqlCeHelper();
                 string connectionString = "Data Source=" + this.GetCurrentDirectory() + @"\CRIDB.sdf" + ";Password= ;";
-                helper.Open2(connectionString);
+                helper.Open(connectionString);
                 helper.commandText = @"INSERT INTO cri ([Name],[URL1],[URL2],[Typical MP3 Broadband],[Typical MP3 Narrowband],[Typical WMA Broadband],[Typical WMA Narrowband],[Categories],[Logo URL],[Homepage]) values('" + EscapeSql(name) + "','" + EscapeSql(url1) + "','" + EscapeSql(url2) + "','" + EscapeSql(mp3Broadband) + "','" + EscapeSql(mp3Narrowband) + "','" + EscapeSql(wmaBroadband) + "','" + EscapeSql(wmaNarrowband) + "','" + EscapeSql(categories) + "','" + EscapeSql(logoUrl) + "','" + EscapeSql(homepage) + "')";
                 if (helper.TryExecute() == true)
                 {
@@ -507,7 +507,7 @@ public sealed class ImportForm : Form
         {
             SqlCeHelper helper = new SqlCeHelper();
             string connectionString = "Data Source=" + this.GetCurrentDirectory() + @"\CRIDB.sdf" + ";Password= ;";
-            helper.Open2(connectionString);
+            helper.Open(connectionString);
             name = name.Trim();
             url = url.Trim();
             string query = "INSERT INTO cri ([Name],[URL1]) values('" + EscapeSql(name) + "','" + EscapeSql(url) + "')";

@@ -18,9 +18,7 @@ internal sealed class SqlCeHelper
 
     private static string GetCurrentDirectory()
     {
-        string path = string.Empty;
-        path = Environment.CurrentDirectory;
-        return path;
+        return Environment.CurrentDirectory;
     }
 
     private static string Escape(string value)
@@ -28,13 +26,13 @@ internal sealed class SqlCeHelper
         return value == null ? null : value.Replace("'", "''");
     }
 
-    public void Open2(string path)
+    public void Open(string connectionString)
     {
         try
         {
-            if (path != string.Empty)
+            if (connectionString != string.Empty)
             {
-                this.connectionString = path;
+                this.connectionString = connectionString;
                 this.connection = new SqlCeConnection(this.connectionString);
             }
             else
@@ -62,7 +60,7 @@ internal sealed class SqlCeHelper
     public bool TryExecute()
     {
         bool ret = false;
-        SqlCeCommand command = new SqlCeCommand();
+        SqlCeCommand command;
         //送信文字列
         try
         {
@@ -95,9 +93,7 @@ internal sealed class SqlCeHelper
     public void ExecuteReader()
     {
         //送信文字列格納
-        SqlCeCommand command = new SqlCeCommand();
-
-        command = this.connection.CreateCommand();
+        SqlCeCommand command = this.connection.CreateCommand();
         command.CommandText = commandText;
         // 前のリーダーを閉じる
         if (this.Reader != null)
@@ -108,10 +104,10 @@ internal sealed class SqlCeHelper
     }
 
     // 存在Id取得
-    public int GetIntByPair(string s, string title)
+    public int GetIdByUrlAndTitle(string url, string title)
     {
         int retID = 0;
-        commandText = "SELECT * FROM Tracks Where URL='" + Escape(s) + "' AND TITLE='" + Escape(title) + "'";
+        commandText = "SELECT * FROM Tracks Where URL='" + Escape(url) + "' AND TITLE='" + Escape(title) + "'";
 
         ExecuteReader();
         if (this.Reader.Read())
@@ -123,7 +119,7 @@ internal sealed class SqlCeHelper
     }
 
     // 存在Id取得
-    public int GetIntByKey(string url)
+    public int GetIdByUrl(string url)
     {
         int retID = 0;
         commandText = "SELECT * FROM Tracks Where URL='" + Escape(url) + "'";
@@ -137,17 +133,17 @@ internal sealed class SqlCeHelper
         return retID;
     }
 
-    public void RunQuery(string url)
+    public void RunQuery(string table)
     {
-        commandText = "SELECT * FROM " + url;
+        commandText = "SELECT * FROM " + table;
         ExecuteReader();
     }
 
     // 存在チェック
-    public bool Exists(string s, string par, string title)
+    public bool Exists(string url, string table, string title)
     {
         bool ret = false;
-        this.commandText = "SELECT * FROM " + par + " WHERE URL='" + Escape(s) + "' AND " + par + ".TITLE='" + Escape(title) + "';";
+        this.commandText = "SELECT * FROM " + table + " WHERE URL='" + Escape(url) + "' AND " + table + ".TITLE='" + Escape(title) + "';";
 
         ExecuteReader();
         int num = 0;
@@ -166,20 +162,17 @@ internal sealed class SqlCeHelper
     }
 
     // 存在チェック
-    public bool FindMatchingRow(string s, string par, string ctitle)
+    public bool FindMatchingRow(string url, string table, string title)
     {
         bool ret = false;
 
         //検索文字列
-        this.commandText = "SELECT * FROM " + par + " WHERE URL='" + Escape(s) + "'";
+        this.commandText = "SELECT * FROM " + table + " WHERE URL='" + Escape(url) + "'";
 
         // 実行
         ExecuteReader();
 
         string checkData = string.Empty;
-
-        // 検出文字列用変数
-        string mailstr = ctitle;
 
         while (this.Reader.Read())
         {
@@ -189,14 +182,14 @@ internal sealed class SqlCeHelper
                 checkData = this.Reader["TITLE"].ToString();
 
                 // 曲名チェック
-                if (MatchesHead(checkData, mailstr))
+                if (MatchesHead(checkData, title))
                 {
                     ret = true;
                     return ret;
                 }
 
                 // 逆順で曲名チェック
-                if (MatchesTail(checkData, mailstr))
+                if (MatchesTail(checkData, title))
                 {
                     ret = true;
                     return ret;
@@ -208,19 +201,19 @@ internal sealed class SqlCeHelper
     }
 
     // 異なる順序で曲名一致チェック
-    private bool MatchesTail(string s, string command)
+    private bool MatchesTail(string storedTitle, string title)
     {
         bool ret = false;
         string exstr = string.Empty;
-        exstr = s.Trim();
+        exstr = storedTitle.Trim();
         string checkStr = string.Empty;
 
         if (exstr != string.Empty && exstr != null)
         {
             exstr = exstr.Substring(1, exstr.Length - 1);
-            if (command.Length > exstr.Length)
+            if (title.Length > exstr.Length)
             {
-                checkStr = command.Substring(command.Length - exstr.Length);
+                checkStr = title.Substring(title.Length - exstr.Length);
                 if (string.Compare(exstr, checkStr) == 0)
                 {
                     ret = true;
@@ -232,19 +225,19 @@ internal sealed class SqlCeHelper
     }
 
     // 先頭一致チェック
-    private bool MatchesHead(string s, string command)
+    private bool MatchesHead(string storedTitle, string title)
     {
         bool ret = false;
         string exstr = string.Empty;
-        exstr = s.Trim();
+        exstr = storedTitle.Trim();
         string checkStr = string.Empty;
 
         if (exstr != string.Empty && exstr != null)
         {
             exstr = exstr.Substring(0, exstr.Length - 1);
-            if (command.Length > exstr.Length)
+            if (title.Length > exstr.Length)
             {
-                checkStr = command.Substring(0, exstr.Length);
+                checkStr = title.Substring(0, exstr.Length);
                 if (string.Compare(exstr, checkStr) == 0)
                 {
                     ret = true;

@@ -12,7 +12,7 @@ public class SqlCeHelperTests : IDisposable
         folder.Execute("INSERT INTO Tracks (ID, URL, TITLE) VALUES (@p0, @p1, @p2)", 7, "http://a.example/1", "Morning Song");
         folder.Execute("INSERT INTO Tracks (ID, URL, TITLE) VALUES (@p0, @p1, @p2)", 9, "http://a.example/it's", "Rock 'n' Roll");
         // An empty path opens tracks.sdf in the working folder.
-        helper.Open2(string.Empty);
+        helper.Open(string.Empty);
     }
 
     public void Dispose()
@@ -24,11 +24,11 @@ public class SqlCeHelperTests : IDisposable
     [Fact]
     public void LookupsGiveTheStoredTracksIdOrZero()
     {
-        Assert.Equal(7, helper.GetIntByKey("http://a.example/1"));
-        Assert.Equal(9, helper.GetIntByKey("http://a.example/it's"));
-        Assert.Equal(0, helper.GetIntByKey("http://a.example/2"));
-        Assert.Equal(9, helper.GetIntByPair("http://a.example/it's", "Rock 'n' Roll"));
-        Assert.Equal(0, helper.GetIntByPair("http://a.example/1", "Evening Song"));
+        Assert.Equal(7, helper.GetIdByUrl("http://a.example/1"));
+        Assert.Equal(9, helper.GetIdByUrl("http://a.example/it's"));
+        Assert.Equal(0, helper.GetIdByUrl("http://a.example/2"));
+        Assert.Equal(9, helper.GetIdByUrlAndTitle("http://a.example/it's", "Rock 'n' Roll"));
+        Assert.Equal(0, helper.GetIdByUrlAndTitle("http://a.example/1", "Evening Song"));
     }
 
     [Fact]
