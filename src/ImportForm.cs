@@ -332,9 +332,8 @@ public sealed class ImportForm : Form
                     joined += line + ";";
                 }
             }
-            string text = joined;
             // 獲取基本信息
-            string[] parts = text.Split('|');
+            string[] parts = joined.Split('|');
             this.nameTextBox.Text = parts[0]; // 名稱信息
             // URL1 joins the first two '|' sections with nothing between them.
             this.url1TextBox.Text = parts[1] + parts[2]; // URL
@@ -396,10 +395,7 @@ public sealed class ImportForm : Form
                     // The logo section is always the second-to-last one. The value is all the text
                     // after its first ':', so a URL keeps its own "http:".
                     string logoPart = parts[parts.Length - 2];
-                    char[] separators = new char[1];
-                    separators[0] = ':';
-                    string logoUrl;
-                    logoUrl = logoPart.Split(separators, 2)[1].Trim();
+                    string logoUrl = logoPart.Split(new char[] { ':' }, 2)[1].Trim();
                     this.logoUrlTextBox.Text = logoUrl; // Logo链接
                 }
             }
@@ -414,9 +410,7 @@ public sealed class ImportForm : Form
     /// </summary>
     private string GetCurrentDirectory()
     {
-        string directory = string.Empty;
-        directory = Environment.CurrentDirectory;
-        return directory;
+        return Environment.CurrentDirectory;
     }
 
     /// <summary>
