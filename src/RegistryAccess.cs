@@ -45,11 +45,11 @@ sealed class RegistryAccess
             rkey.Close();
 
         }
-        catch (Exception x45)
+        catch (Exception ex)
         {
             rbol = false;
             // Errors go only to the console. Callers see nothing but the false result.
-            Console.WriteLine(x45.ToString());
+            Console.WriteLine(ex.ToString());
         }
         return rbol;
     }
@@ -85,10 +85,10 @@ sealed class RegistryAccess
             rkey.Close();
 
         }
-        catch (Exception x45)
+        catch (Exception ex)
         {
             rbol = false;
-            Console.WriteLine(x45.ToString());
+            Console.WriteLine(ex.ToString());
         }
         return rbol;
     }
@@ -126,10 +126,10 @@ sealed class RegistryAccess
             rkey.Close();
 
         }
-        catch (Exception x45)
+        catch (Exception ex)
         {
             rbol = false;
-            Console.WriteLine(x45.ToString());
+            Console.WriteLine(ex.ToString());
         }
         return rbol;
     }
@@ -166,10 +166,10 @@ sealed class RegistryAccess
             st_rkey.Close();
 
         }
-        catch (Exception x45)
+        catch (Exception ex)
         {
             rb = false;
-            Console.WriteLine(x45.ToString());
+            Console.WriteLine(ex.ToString());
         }
         return rb; 
     }
@@ -201,10 +201,10 @@ sealed class RegistryAccess
             st_rkey.Close();
 
         }
-        catch (Exception x45)
+        catch (Exception ex)
         {
             rb = false;
-            Console.WriteLine(x45.ToString());
+            Console.WriteLine(ex.ToString());
         }
         return rb;
     }
