@@ -27,15 +27,14 @@ internal static class ResourceTables
     static public string[] ItemsQuattuordenary = new string[] { "中國; 廣州珠江經濟台", "中國; 廣州珠江音樂台", "中國; 廣州新聞綜合", "中國; 廣州外語廣播", "中國; 廣州男聲音樂台", "中國; 廣州女聲音樂台", "中國; 廣州都市之聲", "中國; 廣州羊城交通台", "中國; 廣州新聞廣播", "中國; 廣州新聞頻率", "中國; 廣州白雲新聞台", "中國; 廣州生活廣播電台", "中國; 廣州生活廣播新聞0.91", "中國; 廣州競賽體育頻道", "中國; 廣州南國音樂電台" };
     static public string[] ItemsQuindenary = new string[] { "中國; 廣州珠江經濟台", "中國; 廣州珠江音樂台", "中國; 廣州新聞綜合", "中國; 廣州外語廣播", "中國; 廣州男聲音樂台", "中國; 廣州女聲音樂台", "中國; 廣州經濟科教頻道", "中國; 廣州交通廣播 FM93.1", "中國; 廣州新聞廣播", "中國; 廣州新聞頻率", "中國; 廣州白雲新聞台", "中國; 廣州生活廣播電台", "中國; 廣州生活廣播新聞0.91", "中國; 廣州競賽體育頻道", "中國; 廣州南國音樂電台" };
     /// <summary>
-    /// The field names do not describe the contents: this one is a path prefix, FooterText is a
-    /// plain word, ErrorText is the database file name, and StatusText is a file path.
+    /// A path prefix. FooterText, below, holds a plain word that its name does not describe.
     /// </summary>
-    public static string HeaderText = @"D:\\Program:";
+    public static string PathPrefix = @"D:\\Program:";
     public static string FooterText = "admin";
     /// <summary>
     /// ImportForm writes this same file name into its own connection strings rather than reading it
     /// from here.
     /// </summary>
-    public static string ErrorText = "CRIDB.sdf";
-    public static string StatusText = @"D:\配置.dat";
+    public static string DatabaseFileName = "CRIDB.sdf";
+    public static string ConfigFilePath = @"D:\配置.dat";
 }
